@@ -71,7 +71,7 @@ namespace SELBERO.DeviceSelector
             {
                 // Icons are stored in a subfolder named after the device ID under the data path;
                 // DeleteEntry removes that same folder.
-                m_DeviceIcon = m_Id + "\\" + m_DeviceIcon;
+                m_DeviceIcon = Path.Combine(m_Id, m_DeviceIcon);
                 m_DeviceIcon = Path.Combine(datapath, m_DeviceIcon);
             }
             m_Group = ToolFunctions.GetXmlAttribute(deviceelement, CGROUP, "");
