@@ -354,11 +354,10 @@ namespace SELBERO.DeviceSelector
                     XmlElement devlistel = (XmlElement)xdoc.DocumentElement.SelectSingleNode("//DEVICES");
                     if (devlistel != null)
                     {
-                        // Casting every child to XmlElement means a comment or text node under
-                        // DEVICES throws and stops the whole load.
-                        foreach (XmlElement el in devlistel.ChildNodes)
+                        foreach (XmlNode node in devlistel.ChildNodes)
                         {
-                            if (el.Name == "DEVICE")
+                            XmlElement el = node as XmlElement;
+                            if (el != null && el.Name == "DEVICE")
                             {
                                 DeviceDescriptor desc = NewDeviceDescriptor(el, m_DeviceListDir, "");
                                 if (desc.DeviceName != "")

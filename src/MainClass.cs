@@ -60,18 +60,17 @@ namespace SELBERO.DeviceSelector
 
         /// <summary>
         /// "\n" written as a literal pair in the language file becomes a real newline. Placeholders
-        /// %s1, %s2 … take the '|'-separated parts in order. From ten parts on, %s1 also matches
-        /// the start of %s10 and gets replaced first.
+        /// %s1, %s2 … take the '|'-separated parts in order. The highest is replaced first, so %s1
+        /// does not match the start of %s10.
         /// </summary>
         private string FillString(string text, string[] filltext)
         {
             int i = 0;
             text = text.Replace("\\n", "\n");
 
-            foreach (string mask in filltext)
+            for (i = filltext.Length; i > 0; i--)
             {
-                i++;
-                text = text.Replace("%s"+i.ToString(), mask);
+                text = text.Replace("%s"+i.ToString(), filltext[i - 1]);
             }
             return (text);
         }

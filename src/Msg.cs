@@ -158,9 +158,8 @@ namespace SELBERO.DeviceSelector
                     text = text.Substring(0, 5000);
                 }
 
-                // The Asterisk icon, the first default button and an empty caption are passed
-                // here, so the caption resolves to the product name.
-                res = Show(parent, text, buttons, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, "");
+                // An empty caption resolves to the product name.
+                res = Show(parent, text, buttons, icon, defbutton, caption);
             }
 
             return res;

@@ -46,6 +46,7 @@ namespace SELBERO.DeviceSelector.General
                 {
                     GC.SuppressFinalize(this);
                 }
+                this.m_Disposing = false;
                 this.m_Disposed = true;
             }
         }

@@ -72,6 +72,10 @@ namespace SELBERO.DeviceSelector.General
             {
                 success = false;
             }
+            finally
+            {
+                if (hKeyOpen != null) hKeyOpen.Close();
+            }
 
             return success;
 
@@ -102,6 +106,7 @@ namespace SELBERO.DeviceSelector.General
                     {
                         list.Add(subkeys[i]);
                     }
+                    hKeyDataparser.Close();
 
                 }
             }
@@ -145,6 +150,10 @@ namespace SELBERO.DeviceSelector.General
                 // Debug.Assert shows only in debug builds; release builds return the default
                 // silently.
                 System.Diagnostics.Debug.Assert(false, "GetRegValue Exception: " + e.Message); // Not a hot error
+            }
+            finally
+            {
+                if (hKeyOpen != null) hKeyOpen.Close();
             }
 
             return result;
@@ -190,6 +199,10 @@ namespace SELBERO.DeviceSelector.General
             {
                 success = false;
             }
+            finally
+            {
+                if (hKeyOpen != null) hKeyOpen.Close();
+            }
             return success;
         }
 
@@ -233,6 +246,10 @@ namespace SELBERO.DeviceSelector.General
             catch
             {
                 success = false;
+            }
+            finally
+            {
+                if (hKeyOpen != null) hKeyOpen.Close();
             }
             return success;
         }

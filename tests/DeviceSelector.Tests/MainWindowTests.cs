@@ -79,7 +79,7 @@ namespace SELBERO.DeviceSelector.Tests
         [Fact]
         public void Start_ListsEveryDeviceWithItsIcon()
         {
-            WriteDeviceList(Consts.DeviceListPath, CSENSOR, CRADAR2);
+            WriteDeviceList(Consts.DeviceListPath, CSENSOR, "<!-- radar --> ", CRADAR2);
             WriteIcon(Path.Combine(Consts.DeviceListPath, "dev-1"));
             string[] rows = null;
 

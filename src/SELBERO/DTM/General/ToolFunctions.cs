@@ -468,7 +468,7 @@ namespace SELBERO.DTM.General
 
         /// <summary>
         /// Keeps at most two decimal places, truncated rather than rounded, and drops them when
-        /// they are zero, e.g. 3.5f gives "3.5" and 2.0f gives "2".
+        /// they are zero, e.g. 3.5f gives "3.50", 1.0625f gives "1.06" and 2.0f gives "2".
         /// </summary>
         internal static string FloatToUltraString(float data)
         {
@@ -481,17 +481,15 @@ namespace SELBERO.DTM.General
                 iVal = (int)data;
                 // Float error can make the fraction fall short, e.g. 0.29f may become 28
                 // hundredths.
-                restVal = (int)((data - iVal) * 100);
-                val = restVal.ToString().Trim();
-                // A one-digit remainder is not zero-padded, so 1.05f gives "1.5" rather than
-                // "1.05".
+                restVal = Math.Abs((int)((data - iVal) * 100));
+                val = restVal.ToString("00").Trim();
                 if (val.Length > 1)
                     val = val.Substring(0, 2);
                 if (ToInt(val) == 0)
                     val = "";
                 else
                     val = "." + val;
-                val = iVal.ToString() + val;
+                val = (data < 0 && iVal == 0 && restVal > 0 ? "-" : "") + iVal.ToString() + val;
             }
             catch
             {
@@ -513,11 +511,11 @@ namespace SELBERO.DTM.General
             try
             {
                 iVal = (int)data;
-                restVal = (int)((data - iVal) * 100);
-                val = restVal.ToString().Trim();
+                restVal = Math.Abs((int)((data - iVal) * 100));
+                val = restVal.ToString("00").Trim();
                 val = val.Substring(0, 1);
                 val = "." + val;
-                val = iVal.ToString() + val;
+                val = (data < 0 && iVal == 0 && restVal > 0 ? "-" : "") + iVal.ToString() + val;
             }
             catch
             {
@@ -647,6 +645,7 @@ namespace SELBERO.DTM.General
             catch
             {
             }
+            p.Dispose();
             return val;
         }
 
@@ -727,9 +726,7 @@ namespace SELBERO.DTM.General
             for (int i = 0; i <= bitendpos - bitstartpos; i++)
                 mask += (byte)(1 << i);
             bitvalue &= mask;
-            // Only ORs the new bits in, so bits already set in the range stay set; clear them
-            // first to write a smaller value.
-            data = (byte)(data | (bitvalue << bitstartpos));
+            data = (byte)((data & ~(mask << bitstartpos)) | (bitvalue << bitstartpos));
         }
 
         internal static void DoBeep()
@@ -771,7 +768,7 @@ namespace SELBERO.DTM.General
             int val = defvalue;
             try
             {
-                Microsoft.Win32.RegistryKey key_section = key.OpenSubKey(section, false);
+                using (Microsoft.Win32.RegistryKey key_section = key.OpenSubKey(section, false))
                 if (key_section != null)
                 {
                     // The cast throws if the stored value is not a DWORD, and the catch then keeps
@@ -788,7 +785,7 @@ namespace SELBERO.DTM.General
             string val = defvalue;
             try
             {
-                Microsoft.Win32.RegistryKey key_section = key.OpenSubKey(section, false);
+                using (Microsoft.Win32.RegistryKey key_section = key.OpenSubKey(section, false))
                 if (key_section != null)
                 {
                     val = key_section.GetValue(item, defvalue).ToString();
@@ -810,6 +807,7 @@ namespace SELBERO.DTM.General
                 if (key_section != null)
                 {
                     key_section.SetValue(item, value);
+                    key_section.Close();
                 }
             }
             catch { }
@@ -819,11 +817,10 @@ namespace SELBERO.DTM.General
         {
             float r, g, b;
 
-            // A positive factor darkens, and the closer a channel is to 255 the less it changes.
-            // Too large a factor drives a channel below 0, FromArgb throws, so keep factor small.
-            r = color.R - (0xFF - color.R) * factor;
-            g = color.G - (0xFF - color.G) * factor;
-            b = color.B - (0xFF - color.B) * factor;
+            // A positive factor up to 1 darkens each channel by that share of its value.
+            r = color.R - color.R * factor;
+            g = color.G - color.G * factor;
+            b = color.B - color.B * factor;
             return (System.Drawing.Color.FromArgb(color.A, (int)r, (int)g, (int)b));
         }
 
