@@ -65,10 +65,9 @@ namespace SELBERO.DeviceSelector
         /// </summary>
         private string FillString(string text, string[] filltext)
         {
-            int i = 0;
             text = text.Replace("\\n", "\n");
 
-            for (i = filltext.Length; i > 0; i--)
+            for (int i = filltext.Length; i > 0; i--)
             {
                 text = text.Replace("%s"+i.ToString(), filltext[i - 1]);
             }

@@ -93,8 +93,7 @@ namespace SELBERO.DeviceSelector.General
             {
                 // The result is null only when the section is absent or opening it fails; an
                 // existing section with no child keys gives an empty list.
-                RegistryKey hKeyDataparser = hKey.OpenSubKey(Section, false);
-
+                using (RegistryKey hKeyDataparser = hKey.OpenSubKey(Section, false))
                 if (hKeyDataparser != null)
                 {
                     // create string list
@@ -106,7 +105,6 @@ namespace SELBERO.DeviceSelector.General
                     {
                         list.Add(subkeys[i]);
                     }
-                    hKeyDataparser.Close();
 
                 }
             }
