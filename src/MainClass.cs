@@ -34,17 +34,17 @@ namespace SELBERO.DeviceSelector
         /// <summary>
         /// Function to get text from clsLanguage class
         /// </summary>
-        /// <param name="test">Enumerated text field</param>
+        /// <param name="text">Enumerated text field</param>
         /// <returns>String corresponding language</returns>
-        public string GetText(enumText test, string filltext = null)
+        public string GetText(enumText text, string filltext = null)
         {
             // The enum description is the fallback when no language is loaded or the key is
             // missing.
-            string def_text = test.GetDescription();
+            string def_text = text.GetDescription();
 
             if (Program.MainClass.Language != null)
             {
-                def_text = Program.MainClass.Language.GetString("Text", test.ToString(), def_text);
+                def_text = Program.MainClass.Language.GetString("Text", text.ToString(), def_text);
             }
             if (!string.IsNullOrEmpty(filltext))
             {

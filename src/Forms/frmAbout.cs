@@ -36,9 +36,9 @@ namespace SELBERO.DeviceSelector.Forms
         {
             // The using block disposes the form, because a form shown with ShowDialog is not
             // disposed when it closes.
-            using (var frmAbout = new frmAbout())
+            using (var frm = new frmAbout())
             {
-                frmAbout.ShowDialog(parent);
+                frm.ShowDialog(parent);
             }
         }
 

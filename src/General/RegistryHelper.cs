@@ -93,14 +93,14 @@ namespace SELBERO.DeviceSelector.General
             {
                 // The result is null only when the section is absent or opening it fails; an
                 // existing section with no child keys gives an empty list.
-                using (RegistryKey hKeyDataparser = hKey.OpenSubKey(Section, false))
-                if (hKeyDataparser != null)
+                using (RegistryKey hKeySection = hKey.OpenSubKey(Section, false))
+                if (hKeySection != null)
                 {
                     // create string list
                     list = new List<string>();
 
                     // break information down
-                    String[] subkeys = hKeyDataparser.GetSubKeyNames();
+                    String[] subkeys = hKeySection.GetSubKeyNames();
                     for (int i = 0; i < subkeys.Length; i++)
                     {
                         list.Add(subkeys[i]);
