@@ -6,9 +6,7 @@ namespace SELBERO.DeviceSelector.Forms
     using System.Drawing;
     using System.Diagnostics.CodeAnalysis;
 
-#pragma warning disable CA1707 // Identifiers should not contain underscores
     public class frmAbout : frmBaseForm
-#pragma warning restore CA1707 // Identifiers should not contain underscores
     {
         #region Constructors (public)
 

@@ -50,7 +50,7 @@ namespace SELBERO.DeviceSelector.Forms
             // get language index
             int LanIndex = 0;
 
-            m_LanguageIndex = Program.MainClass.Language.SelectedIndex ;
+            m_LanguageIndex = Program.MainClass.Language.SelectedIndex;
 
             // add language list into ComboBox
             List<string> list = Program.MainClass.Language.LanguageNameList;
@@ -63,7 +63,7 @@ namespace SELBERO.DeviceSelector.Forms
                 // Change the initial dialog
                 if (m_LanguageIndex == cmbLanguage.Items.Count)
                 {
-                    LanIndex = cmbLanguage.Items.Count; ;
+                    LanIndex = cmbLanguage.Items.Count;
                 }
 
                 // add

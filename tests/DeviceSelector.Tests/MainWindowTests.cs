@@ -12,7 +12,7 @@ using Xunit;
 namespace SELBERO.DeviceSelector.Tests
 {
     /// <summary>
-    /// The jobs of the main window, each run from the program's start
+    /// What the main window does, each run from the program's start
     /// </summary>
     [Collection("Program")]
     public class MainWindowTests
