@@ -804,10 +804,10 @@ namespace SELBERO.DTM.General
                 {
                     key_section = key.CreateSubKey(section);
                 }
+                using (key_section)
                 if (key_section != null)
                 {
                     key_section.SetValue(item, value);
-                    key_section.Close();
                 }
             }
             catch { }
